@@ -1,0 +1,106 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+
+public sealed partial class MainForm : Form
+{
+    private ClipboardWatcher clipboardWatcher;
+    private Screen currentScreen;
+    private bool isLoaded;
+    private IContainer components;
+    private CheckBox checkBox1;
+    private CheckBox checkBox2;
+    private CheckBox checkBox3;
+    private CheckBox checkBox4;
+    private NotifyIcon notifyIcon1;
+    private CheckBox checkBox5;
+    private TextBox textBox1;
+    private ContextMenuStrip trayMenu = new ContextMenuStrip();
+    private bool saveSettings = true;
+    private string settingsPath = Path.Combine(Application.StartupPath, StringResolver.Decode(1396198900));
+
+    public MainForm()
+    {
+        // The watcher must exist before InitializeComponent, since creating the handle there
+        // raises HandleCreated, which the watcher hooks to join the clipboard viewer chain.
+        clipboardWatcher = new ClipboardWatcher(this);
+        InitializeComponent();
+        clipboardWatcher.AddHandler(new EventHandler<ClipboardEventArgs>(OnClipboardChanged));
+    }
+
+    protected override void OnLocationChanged(EventArgs e)
+    {
+        base.OnLocationChanged(e);
+        // Placement changes raised during construction and initial layout are ignored so they
+        // cannot overwrite the saved placement.
+        if (!isLoaded)
+        {
+            return;
+        }
+        if (WindowState == FormWindowState.Minimized)
+        {
+            return;
+        }
+        // The screen is looked up again on every move so a window dragged to another monitor
+        // updates that monitor's entry.
+        UpdateCurrentScreen();
+        // Only a normal, non-empty window is recorded; maximized bounds would replace the
+        // restorable size.
+        if (Height < 1 || Width < 1 || WindowState != FormWindowState.Normal)
+        {
+            return;
+        }
+        WindowPlacement placement = AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height);
+        placement.Set(Left, Top, Width, Height);
+        if (saveSettings)
+        {
+            AppSettings.Save(settingsPath);
+        }
+    }
+
+    protected override void OnFormClosing(FormClosingEventArgs e)
+    {
+        base.OnFormClosing(e);
+        // Only a user close is turned into minimizing to the tray; shutdown, logoff and
+        // Application.Exit still close the form.
+        if (e.CloseReason != CloseReason.UserClosing)
+        {
+            return;
+        }
+        WindowState = FormWindowState.Minimized;
+        e.Cancel = true;
+    }
+
+    protected override void OnSizeChanged(EventArgs e)
+    {
+        base.OnSizeChanged(e);
+        // Minimizing hides the form and shows the tray icon, so the window leaves the taskbar.
+        if (WindowState == FormWindowState.Minimized)
+        {
+            notifyIcon1.Visible = true;
+            Visible = false;
+            return;
+        }
+        if (!isLoaded)
+        {
+            return;
+        }
+        UpdateCurrentScreen();
+        WindowPlacement placement = AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height);
+        placement.Set(Left, Top, Width, Height);
+        if (saveSettings)
+        {
+            AppSettings.Save(settingsPath);
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && components != null)
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+}
