@@ -29,6 +29,76 @@ public sealed partial class MainForm : Form
         clipboardWatcher.AddHandler(new EventHandler<ClipboardEventArgs>(OnClipboardChanged));
     }
 
+    /// <summary>
+    /// Reads the settings file when there is one, shows the switches and places the window for
+    /// the current screen size.
+    /// </summary>
+    protected override void OnLoad(EventArgs e)
+    {
+        base.OnLoad(e);
+        if (File.Exists(settingsPath))
+        {
+            try
+            {
+                AppSettings.Load(settingsPath);
+            }
+            catch (Exception)
+            {
+                // A file that cannot be read is kept as it is, so nothing is saved over it.
+                saveSettings = false;
+            }
+        }
+        checkBox1.Checked = AppSettings.clipboardEnabled;
+        checkBox2.Checked = AppSettings.stripPaths;
+        checkBox3.Checked = AppSettings.textPathEnabled;
+        checkBox4.Checked = AppSettings.preferCopy;
+        checkBox5.Checked = AppSettings.reserveFlag;
+        UpdateCurrentScreen();
+        AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height).Restore(this);
+        isLoaded = true;
+    }
+
+    /// <summary>
+    /// Sets the switches from the boxes and saves them.
+    /// </summary>
+    private void CheckBoxClick(object sender, EventArgs e)
+    {
+        AppSettings.clipboardEnabled = checkBox1.Checked;
+        AppSettings.stripPaths = checkBox2.Checked;
+        AppSettings.textPathEnabled = checkBox3.Checked;
+        AppSettings.preferCopy = checkBox4.Checked;
+        AppSettings.reserveFlag = checkBox5.Checked;
+        if (saveSettings)
+        {
+            AppSettings.Save(settingsPath);
+        }
+    }
+
+    private void OnClipboardChanged(object sender, ClipboardEventArgs e)
+    {
+        textBox1.Text = e.GetContent();
+    }
+
+    private void UpdateCurrentScreen()
+    {
+        currentScreen = Screen.FromControl(this);
+    }
+
+    /// <summary>
+    /// Brings the window back from the tray.
+    /// </summary>
+    private void ShowWindow(object sender, EventArgs e)
+    {
+        Visible = true;
+        WindowState = FormWindowState.Normal;
+        notifyIcon1.Visible = false;
+    }
+
+    private void ExitClick(object sender, EventArgs e)
+    {
+        Application.Exit();
+    }
+
     protected override void OnLocationChanged(EventArgs e)
     {
         base.OnLocationChanged(e);
