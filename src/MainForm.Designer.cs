@@ -37,6 +37,8 @@ public sealed partial class MainForm
         textBox1.ScrollBars = ScrollBars.Both;
         trayMenu.Items.Add("Show", null, new EventHandler(ShowWindow));
         trayMenu.Items.Add("Exit", null, new EventHandler(ExitClick));
+        // Added by hand: Mono's NotifyIcon(IContainer) leaves the container empty, and an icon
+        // that is never disposed fails in its finalizer when the program ends.
         components.Add(notifyIcon1);
         notifyIcon1.Icon = SystemIcons.Application;
         notifyIcon1.Text = "ClipboardPaths";
