@@ -152,7 +152,8 @@ public sealed partial class MainForm : Form
             Visible = false;
             return;
         }
-        if (!isLoaded)
+        // Maximized bounds are not recorded, as they would replace the restorable size.
+        if (!isLoaded || WindowState != FormWindowState.Normal)
         {
             return;
         }
