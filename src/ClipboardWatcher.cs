@@ -133,10 +133,10 @@ public sealed class ClipboardWatcher : NativeWindow
                     }
                     if (paths.Count > 0)
                     {
-                        // Four-byte drop-effect value; the first byte is 1 (copy) with preferCopy
-                        // and 2 (move) otherwise, the rest zero.
+                        // Four-byte drop-effect value; the first byte is Copy with preferCopy and
+                        // Move otherwise, the rest zero.
                         byte[] effect = new byte[4];
-                        effect[0] = (byte)(AppSettings.preferCopy ? 1 : 2);
+                        effect[0] = (byte)(AppSettings.preferCopy ? DragDropEffects.Copy : DragDropEffects.Move);
                         MemoryStream effectStream = new MemoryStream(effect);
                         // The untrimmed text is kept so pasting as text still gives exactly what
                         // was copied.
