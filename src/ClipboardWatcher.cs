@@ -57,7 +57,7 @@ public sealed class ClipboardWatcher : NativeWindow
 
     private void FormHandleCreated(object sender, EventArgs e)
     {
-        AssignHandle((sender as Form).Handle);
+        AssignHandle(form.Handle);
         // The previous chain head is kept so every message can be passed on to it.
         nextViewer = NativeMethods.SetClipboardViewer(Handle);
     }
@@ -83,10 +83,9 @@ public sealed class ClipboardWatcher : NativeWindow
                     DataObject newData = new DataObject();
                     StringBuilder builder = new StringBuilder();
                     MemoryStream effectStream = data.GetData(StringResolver.Decode(1396199003)) as MemoryStream;
-                    byte[] effectBytes = effectStream.ToArray();
                     // The effect bytes are copied into a new stream because the old data object is
                     // gone after Clipboard.Clear.
-                    MemoryStream effectCopy = new MemoryStream(effectBytes);
+                    MemoryStream effectCopy = new MemoryStream(effectStream.ToArray());
                     string[] files = data.GetData(DataFormats.FileDrop) as string[];
                     foreach (string file in files)
                     {
@@ -119,8 +118,7 @@ public sealed class ClipboardWatcher : NativeWindow
                     {
                         // Each tab or line separated piece is checked on its own; pieces naming
                         // nothing that exists on disk are dropped.
-                        string[] parts = text.Split(new char[] { '\t', '\r', '\n' });
-                        foreach (string part in parts)
+                        foreach (string part in text.Split(new char[] { '\t', '\r', '\n' }))
                         {
                             if (Regex.IsMatch(part, StringResolver.Decode(1396198966), RegexOptions.IgnoreCase))
                             {
@@ -137,14 +135,13 @@ public sealed class ClipboardWatcher : NativeWindow
                         // Move otherwise, the rest zero.
                         byte[] effect = new byte[4];
                         effect[0] = (byte)(AppSettings.preferCopy ? DragDropEffects.Copy : DragDropEffects.Move);
-                        MemoryStream effectStream = new MemoryStream(effect);
                         // The untrimmed text is kept so pasting as text still gives exactly what
                         // was copied.
                         string originalText = Clipboard.GetText();
                         DataObject newData = new DataObject();
                         newData.SetData(DataFormats.Text, originalText);
                         newData.SetData(DataFormats.FileDrop, paths.ToArray());
-                        newData.SetData(StringResolver.Decode(1396199003), effectStream);
+                        newData.SetData(StringResolver.Decode(1396199003), new MemoryStream(effect));
                         Clipboard.Clear();
                         Clipboard.SetDataObject(newData);
                         if (clipboardChanged != null)

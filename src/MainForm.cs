@@ -121,8 +121,7 @@ public sealed partial class MainForm : Form
         {
             return;
         }
-        WindowPlacement placement = AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height);
-        placement.Set(Left, Top, Width, Height);
+        AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height).Set(Left, Top, Width, Height);
         if (saveSettings)
         {
             AppSettings.Save(settingsPath);
@@ -158,8 +157,7 @@ public sealed partial class MainForm : Form
             return;
         }
         UpdateCurrentScreen();
-        WindowPlacement placement = AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height);
-        placement.Set(Left, Top, Width, Height);
+        AppSettings.placements.Find(currentScreen.Bounds.Width, currentScreen.Bounds.Height).Set(Left, Top, Width, Height);
         if (saveSettings)
         {
             AppSettings.Save(settingsPath);
