@@ -2,10 +2,6 @@ using System.Xml;
 
 internal sealed partial class AppSettings
 {
-    public AppSettings()
-    {
-    }
-
     /// <summary>
     /// One entry per screen size, found by width and height of the screen bounds.
     /// </summary>

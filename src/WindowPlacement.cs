@@ -14,10 +14,6 @@ internal sealed partial class WindowPlacement
     private int width = 340;
     private int height = 256;
 
-    internal WindowPlacement()
-    {
-    }
-
     internal WindowPlacement(XmlReader reader, string elementName)
     {
         Load(reader, elementName);
